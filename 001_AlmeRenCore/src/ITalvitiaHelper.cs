@@ -1,0 +1,11 @@
+namespace AlmeRen.Core
+{
+    /// <summary>
+    /// Platform hooks for string normalization and the current locale.
+    /// </summary>
+    public interface ITalvitiaHelper
+    {
+        string NormilizeString(string s);
+        string GetLocale();
+    }
+}

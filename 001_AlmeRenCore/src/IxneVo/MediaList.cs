@@ -1,0 +1,9 @@
+namespace IxneVo
+{
+    public class MediaList
+    {
+        public MediaList()
+        {
+        }
+    }
+}

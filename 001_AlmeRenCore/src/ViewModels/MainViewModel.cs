@@ -201,9 +201,9 @@ namespace AlmeRen.Core.ViewModels
     }
     public void DoCompareOneComand()
     {
-      // pickOne tells the search screen which slot to fill, and the answer comes back as a
+      // isFirstMedia tells the search screen which slot to fill, and the answer comes back as a
       // MediaPickerMessanger.
-      ShowViewModel<SearchMediaViewModel>(new { isCompareSearch = true, pickOne = true });
+      ShowViewModel<SearchMediaViewModel>(new { isChooseToCompare = true, isFirstMedia = true });
     }
 
 
@@ -218,7 +218,7 @@ namespace AlmeRen.Core.ViewModels
     }
     public void DoCompareTwoCommand()
     {
-      ShowViewModel<SearchMediaViewModel>(new { isCompareSearch = true, pickOne = false });
+      ShowViewModel<SearchMediaViewModel>(new { isChooseToCompare = true, isFirstMedia = false });
     }
 
 

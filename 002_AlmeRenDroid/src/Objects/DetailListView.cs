@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Windows.Input;
 using Android.Runtime;
 using Android.Util;
 using Android.Content;
@@ -27,6 +28,11 @@ namespace AlmeRen.Droid.Objects
 		LayoutInflater _inflater;
 		List<Item> _itemSource;
 
+		/// <summary>
+		/// Runs with the row's item when a row is tapped.
+		/// </summary>
+		public ICommand ItemClick { get; set; }
+
 		public List<Item> ItemSource
 		{
 			get
@@ -50,6 +56,7 @@ namespace AlmeRen.Droid.Objects
 					keyValue.Text = item.Key;
 					valueValue.Text = item.Value;
 
+					itemView.Click += (sender, e) => ItemClick?.Execute(item);
 					_list.AddView(itemView);
 				}
 			}

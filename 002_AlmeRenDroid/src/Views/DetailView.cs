@@ -26,6 +26,8 @@ namespace AlmeRen.Droid.Views
 			// The rows are added straight into this LinearLayout with no adapter, so they are
 			// built once for each list assigned.
 			detailListView = new DetailListView(detailLinear, inflater);
+			// A tapped row goes to the tab activity's view model, which opens a home page.
+			detailListView.ItemClick = ((TabbMainView)Parent).ViewModel.DetailClickCommand;
 
 			var bindSet = this.CreateBindingSet<DetailView, DetailViewModel>();
 			// Each new MediaList value passes through the ItemSource setter, which appends rows.

@@ -75,7 +75,7 @@ namespace AlmeRen.Tests
         }
 
         [Fact]
-        public void FetchScreenDownloadsOutletsOnlyAndContinueOpensMain()
+        public void FetchScreenDownloadsOutletsOnlyAndItsButtonsWork()
         {
             StartServer();
 
@@ -84,6 +84,10 @@ namespace AlmeRen.Tests
             Assert.Equal("== FetchView\n#DownloadViewRefreshButton Button \"Aktualisieren\"\n#DownloadViewContinueButton Button \"Weiter\"\n", screen);
             Assert.Equal(8, Count("MediaSQL"));
             Assert.Equal(0, Count("RegionSQL"));
+            using (var database = Database())
+                database.Execute("DELETE FROM MediaSQL WHERE Identifer = '1001'");
+            Assert.StartsWith("== FetchView", Do("click DownloadViewRefreshButton"));
+            Assert.Equal(8, Count("MediaSQL"));
             Assert.StartsWith("== MainView", Do("click DownloadViewContinueButton"));
         }
 

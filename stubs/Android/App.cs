@@ -16,7 +16,6 @@ using Android.OS;
 using Android.Util;
 using Android.Views;
 using Android.Webkit;
-using Android.Widget;
 using Newtonsoft.Json;
 
 namespace Android
@@ -111,11 +110,6 @@ namespace Android.App
         public virtual void OnBackPressed() => Finish();
 
         public virtual void Finish() => Application.Context.Activities.Remove(this);
-    }
-
-    public class TabActivity : Activity
-    {
-        public TabHost TabHost => FindViewById<TabHost>(Resource.Id.Tabhost);
     }
 
     public class Dialog

@@ -152,26 +152,10 @@ namespace MvvmCross.Droid.Views
             SetContentView(((IMvxAndroidBindingContext)BindingContext).BindingInflate(layoutResID, null));
     }
 
-    public class MvxTabActivity : TabActivity, IMvxAndroidView
+    /// <summary>Tabs whose content is an activity each, found in the layout as @android:id/tabhost.</summary>
+    public class MvxTabActivity : MvxActivity
     {
-        private IMvxViewModel _viewModel;
-
-        public IMvxBindingContext BindingContext { get; set; }
-
-        public IMvxViewModel ViewModel
-        {
-            get => _viewModel;
-            set => BindingContext.DataContext = _viewModel = value;
-        }
-
-        protected override void OnCreate(Bundle bundle)
-        {
-            base.OnCreate(bundle);
-            this.OnViewCreate();
-        }
-
-        public override void SetContentView(int layoutResID) =>
-            SetContentView(((IMvxAndroidBindingContext)BindingContext).BindingInflate(layoutResID, null));
+        public TabHost TabHost => FindViewById<TabHost>(Android.Resource.Id.Tabhost);
     }
 
     /// <summary>Shows its layout, then runs the setup and the app's start on the main thread.</summary>

@@ -119,53 +119,24 @@ namespace AlmeRen.Server
 
         private void Handle(HttpListenerContext context)
         {
+            var path = context.Request.Url.AbsolutePath.TrimEnd('/');
             try
             {
-                var request = context.Request;
-                var path = Uri.UnescapeDataString(request.Url?.AbsolutePath ?? "/").TrimEnd('/');
-                var method = request.HttpMethod;
-
-                if (!string.Equals(method, "GET", StringComparison.OrdinalIgnoreCase))
-                {
-                    Send(context, 404, "text/plain; charset=utf-8", "Not found");
-                    return;
-                }
-
                 if (path.Equals("/RevisionDate", StringComparison.OrdinalIgnoreCase))
-                {
                     SendJson(context, _revisionBody);
-                }
                 else if (path.Equals("/MediaSearch", StringComparison.OrdinalIgnoreCase))
-                {
                     SendJson(context, _mediaSearchBody);
-                }
                 else if (path.Equals("/RegionList", StringComparison.OrdinalIgnoreCase))
-                {
                     SendJson(context, _regionListBody);
-                }
-                else if (path.StartsWith("/MediaLight/", StringComparison.OrdinalIgnoreCase))
-                {
-                    var code = path.Substring("/MediaLight/".Length);
-                    if (_detailBodies.TryGetValue(code, out var body))
-                        SendJson(context, body);
-                    else
-                        Send(context, 404, "text/plain; charset=utf-8", $"No outlet with code '{code}'");
-                }
+                else if (path.StartsWith("/MediaLight/", StringComparison.OrdinalIgnoreCase)
+                    && _detailBodies.TryGetValue(path.Substring("/MediaLight/".Length), out var body))
+                    SendJson(context, body);
                 else
-                {
-                    Send(context, 404, "text/plain; charset=utf-8", "Not found");
-                }
+                    Send(context, 404, "text/plain; charset=utf-8", "Not found: " + path);
             }
-            catch (Exception ex)
+            catch (HttpListenerException)
             {
-                try
-                {
-                    Send(context, 500, "text/plain; charset=utf-8", "Server error: " + ex.Message);
-                }
-                catch
-                {
-                    try { context.Response.Abort(); } catch { }
-                }
+                // The app went away before the answer was written.
             }
         }
 

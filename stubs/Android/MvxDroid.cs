@@ -236,12 +236,12 @@ namespace MvvmCross.Binding.Droid.Views
         public View GetView(int position) => new MvxAndroidBindingContext(_context, GetItem(position)).BindingInflate(ItemTemplateId, null);
     }
 
-    public class MvxListView : ListView
+    /// <summary>A list or spinner whose rows come from its MvxAdapter.</summary>
+    public class MvxAdapterView : AdapterView
     {
-        public MvxListView(Context context) : base(context) => Adapter = new MvxAdapter(context, null);
+        public MvxAdapterView(Context context) : base(context) => Adapter = new MvxAdapter(context, null);
 
         public MvxAdapter Adapter { get; }
-        public ICommand ItemClick { get; set; }
 
         public IEnumerable ItemsSource
         {
@@ -254,6 +254,15 @@ namespace MvvmCross.Binding.Droid.Views
             get => Adapter.ItemTemplateId;
             set => Adapter.ItemTemplateId = value;
         }
+    }
+
+    public class MvxListView : MvxAdapterView
+    {
+        public MvxListView(Context context) : base(context)
+        {
+        }
+
+        public ICommand ItemClick { get; set; }
 
         public void PerformItemClick(int position)
         {
@@ -263,24 +272,13 @@ namespace MvvmCross.Binding.Droid.Views
         }
     }
 
-    public class MvxSpinner : Spinner
+    public class MvxSpinner : MvxAdapterView
     {
-        public MvxSpinner(Context context) : base(context) => Adapter = new MvxAdapter(context, null);
+        public MvxSpinner(Context context) : base(context)
+        {
+        }
 
-        public MvxAdapter Adapter { get; }
         public int SelectedItemPosition { get; private set; }
-
-        public IEnumerable ItemsSource
-        {
-            get => Adapter.ItemsSource;
-            set => Adapter.ItemsSource = value;
-        }
-
-        public int ItemTemplateId
-        {
-            get => Adapter.ItemTemplateId;
-            set => Adapter.ItemTemplateId = value;
-        }
 
         public void SetSelection(int position)
         {

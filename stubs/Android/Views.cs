@@ -449,20 +449,6 @@ namespace Android.Widget
             public int Position { get; }
         }
     }
-
-    public class ListView : AdapterView
-    {
-        public ListView(Context context) : base(context)
-        {
-        }
-    }
-
-    public class Spinner : AdapterView
-    {
-        public Spinner(Context context) : base(context)
-        {
-        }
-    }
 }
 
 namespace Android.Webkit

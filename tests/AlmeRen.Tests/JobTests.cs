@@ -75,19 +75,21 @@ namespace AlmeRen.Tests
         }
 
         [Fact]
-        public void FetchScreenDownloadsOutletsOnlyAndItsButtonsWork()
+        public void FetchScreenDownloadsOutletsOnlyAndShowsItsButtonsOnlyAfterAFailure()
         {
+            Assert.Contains("dialog \"Fehler\"", Launch(activity: "FetchView"));
+            Assert.Equal("== FetchView\n#DownloadViewRefreshButton Button \"Aktualisieren\"\n", Do("dialog"));
+
             StartServer();
-
-            var screen = Launch(activity: "FetchView");
-
-            Assert.Equal("== FetchView\n#DownloadViewRefreshButton Button \"Aktualisieren\"\n#DownloadViewContinueButton Button \"Weiter\"\n", screen);
+            Do("click DownloadViewRefreshButton");
             Assert.Equal(8, Count("MediaSQL"));
             Assert.Equal(0, Count("RegionSQL"));
-            using (var database = Database())
-                database.Execute("DELETE FROM MediaSQL WHERE Identifer = '1001'");
-            Assert.StartsWith("== FetchView", Do("click DownloadViewRefreshButton"));
-            Assert.Equal(8, Count("MediaSQL"));
+            Assert.Equal("== FetchView\n", Launch(activity: "FetchView"));
+
+            Launch();
+            Server.Dispose();
+            Launch(activity: "FetchView");
+            Assert.Equal("== FetchView\n#DownloadViewRefreshButton Button \"Aktualisieren\"\n#DownloadViewContinueButton Button \"Weiter\"\n", Do("dialog", "dialog"));
             Assert.StartsWith("== MainView", Do("click DownloadViewContinueButton"));
         }
 

@@ -41,6 +41,14 @@ namespace AlmeRen.Droid.Views
 
 			}
 			SetContentView(Resource.Layout.FetchView);
+			refreshButton = FindViewById<Button>(Resource.Id.DownloadViewRefreshButton);
+			continueButton = FindViewById<Button>(Resource.Id.DownloadViewContinueButton);
+			var bindingSet = this.CreateBindingSet<FetchView, FetchViewModel>();
+			bindingSet.Bind(this).For(v => v.ShowRefresh).To(vm => vm.ShowRefresh);
+			bindingSet.Bind(this).For(v => v.ShowContinue).To(vm => vm.ShowContinue);
+			bindingSet.Bind(refreshButton).To(vm => vm.RefreshCommand);
+			bindingSet.Bind(continueButton).To(vm => vm.ContinueCommand);
+			bindingSet.Apply();
 		}
 
 		private async void CheckRuntimePermissons()

@@ -90,7 +90,7 @@ namespace Android.App
         public string Title { get; set; }
         public View ContentView { get; private set; }
         public List<Dialog> Dialogs { get; } = new List<Dialog>();
-        public IWindowManager WindowManager { get; } = new WindowManager();
+        public WindowManager WindowManager { get; } = new WindowManager();
         public MenuInflater MenuInflater => new MenuInflater();
 
         internal void PerformCreate() => OnCreate(null);
@@ -103,13 +103,13 @@ namespace Android.App
 
         public virtual void SetContentView(int layoutResID) => SetContentView(new LayoutInflater(this).Inflate(layoutResID, null));
 
-        public virtual void SetContentView(View view) => ContentView = view;
+        public void SetContentView(View view) => ContentView = view;
 
         public T FindViewById<T>(int id) where T : View => ContentView?.FindViewById<T>(id);
 
-        public virtual void OnBackPressed() => Finish();
+        public void OnBackPressed() => Finish();
 
-        public virtual void Finish() => Application.Context.Activities.Remove(this);
+        public void Finish() => Application.Context.Activities.Remove(this);
     }
 
     public class Dialog
@@ -126,11 +126,7 @@ namespace Android.App
         {
         }
 
-        public void Show()
-        {
-            if (!_owner.Dialogs.Contains(this))
-                _owner.Dialogs.Add(this);
-        }
+        public void Show() => _owner.Dialogs.Add(this);
 
         public void Dismiss() => _owner.Dialogs.Remove(this);
     }
@@ -143,11 +139,11 @@ namespace Android.App
 
         public string Title { get; private set; }
         public string ButtonText { get; private set; }
-        private EventHandler<DialogClickEventArgs> _buttonHandler;
+        private EventHandler _buttonHandler;
 
         public void PressButton()
         {
-            _buttonHandler?.Invoke(this, new DialogClickEventArgs(-3));
+            _buttonHandler?.Invoke(this, EventArgs.Empty);
             Dismiss();
         }
 
@@ -171,7 +167,7 @@ namespace Android.App
 
             public Builder SetCancelable(bool cancelable) => this;
 
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler)
+            public Builder SetNeutralButton(string text, EventHandler handler)
             {
                 _dialog.ButtonText = text;
                 _dialog._buttonHandler = handler;
@@ -184,8 +180,7 @@ namespace Android.App
 
     public enum ProgressDialogStyle
     {
-        Spinner,
-        Horizontal
+        Spinner
     }
 
     public class ProgressDialog : Dialog
@@ -210,26 +205,20 @@ namespace Android.Content
         public Resources Resources { get; } = new Resources();
         public AssetManager Assets { get; } = new AssetManager();
 
-        public object GetSystemService(string name) => name == LayoutInflaterService ? new LayoutInflater(this) : null;
+        public object GetSystemService(string name) => new LayoutInflater(this);
 
         public void StartActivity(Intent intent) => Application.Context.Launch(intent);
     }
 
     public class Intent
     {
-        public const string ActionView = "android.intent.action.VIEW";
         private readonly Dictionary<string, string> _extras = new Dictionary<string, string>();
 
         public Intent(Context context, Type type) => ComponentType = type;
 
-        public Intent(string action, string dataString)
-        {
-            Action = action;
-            DataString = dataString;
-        }
+        public Intent(string action, string dataString) => DataString = dataString;
 
         public Type ComponentType { get; }
-        public string Action { get; }
         public string DataString { get; }
 
         public Intent PutExtra(string name, string value)
@@ -239,13 +228,6 @@ namespace Android.Content
         }
 
         public string GetStringExtra(string name) => _extras.TryGetValue(name, out var value) ? value : null;
-    }
-
-    public class DialogClickEventArgs : EventArgs
-    {
-        public DialogClickEventArgs(int which) => Which = which;
-
-        public int Which { get; }
     }
 
     public interface ISharedPreferences
@@ -265,9 +247,7 @@ namespace Android.Content.PM
 {
     public enum ScreenOrientation
     {
-        Unspecified,
-        Portrait,
-        Landscape
+        Portrait
     }
 }
 
@@ -356,9 +336,9 @@ namespace Android.Runtime
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class RegisterAttribute : Attribute
     {
-        public RegisterAttribute(string name) => Name = name;
-
-        public string Name { get; }
+        public RegisterAttribute(string name)
+        {
+        }
     }
 }
 
@@ -373,8 +353,6 @@ namespace Android.Util
 
     public enum ComplexUnitType
     {
-        Px,
-        Dip,
         Sp
     }
 }

@@ -45,7 +45,7 @@ namespace MvvmCross.Droid.Platform
 {
     public abstract class MvxAndroidSetup : MvxSetup
     {
-        private static (Context Context, MvxAndroidSetup Setup) _instance;
+        private static Context _initializedFor;
 
         protected MvxAndroidSetup(Context applicationContext) => ApplicationContext = applicationContext;
 
@@ -54,11 +54,11 @@ namespace MvvmCross.Droid.Platform
         /// <summary>Runs the app's Setup once for the current application context.</summary>
         public static void EnsureInitialized(Type appType)
         {
-            if (_instance.Context == Application.Context)
+            if (_initializedFor == Application.Context)
                 return;
+            _initializedFor = Application.Context;
             var setupType = appType.Assembly.GetTypes().First(t => typeof(MvxAndroidSetup).IsAssignableFrom(t) && !t.IsAbstract);
-            _instance = (Application.Context, (MvxAndroidSetup)Activator.CreateInstance(setupType, Application.Context));
-            _instance.Setup.Initialize();
+            ((MvxAndroidSetup)Activator.CreateInstance(setupType, Application.Context)).Initialize();
         }
 
         protected override void InitializeIoC()
@@ -149,7 +149,7 @@ namespace MvvmCross.Droid.Views
         }
 
         public override void SetContentView(int layoutResID) =>
-            SetContentView(((IMvxAndroidBindingContext)BindingContext).BindingInflate(layoutResID, null));
+            SetContentView(((IMvxAndroidBindingContext)BindingContext).BindingInflate(layoutResID));
     }
 
     /// <summary>Tabs whose content is an activity each, found in the layout as @android:id/tabhost.</summary>
@@ -182,7 +182,7 @@ namespace MvvmCross.Binding.Droid.BindingContext
 {
     public interface IMvxAndroidBindingContext : IMvxBindingContext
     {
-        View BindingInflate(int resourceId, ViewGroup viewGroup);
+        View BindingInflate(int resourceId);
     }
 
     /// <summary>Inflates layouts and applies their MvxItemTemplate, MvxBind and MvxLang attributes.</summary>
@@ -196,8 +196,8 @@ namespace MvvmCross.Binding.Droid.BindingContext
             DataContext = dataContext;
         }
 
-        public View BindingInflate(int resourceId, ViewGroup viewGroup) =>
-            new LayoutInflater(_context) { ViewCreated = Bind }.Inflate(resourceId, viewGroup);
+        public View BindingInflate(int resourceId) =>
+            new LayoutInflater(_context) { ViewCreated = Bind }.Inflate(resourceId, null);
 
         private void Bind(View view, XElement element)
         {
@@ -205,7 +205,7 @@ namespace MvvmCross.Binding.Droid.BindingContext
             if (Attribute("MvxItemTemplate") is string template)
                 view.GetType().GetProperty("ItemTemplateId").SetValue(view, _context.Resources.GetIdentifier(template.Split('/')[1], "layout"));
             if (Attribute("MvxBind") is string bind)
-                MvxFromTextBinder.Bind(DataContext, view, bind).ForEach(RegisterBinding);
+                MvxFromTextBinder.Bind(DataContext, view, bind);
             if (Attribute("MvxLang") is string language)
                 MvxFromTextBinder.BindLanguage(DataContext, view, language);
         }
@@ -233,7 +233,7 @@ namespace MvvmCross.Binding.Droid.Views
 
         public object GetItem(int position) => _items[position];
 
-        public View GetView(int position) => new MvxAndroidBindingContext(_context, GetItem(position)).BindingInflate(ItemTemplateId, null);
+        public View GetView(int position) => new MvxAndroidBindingContext(_context, GetItem(position)).BindingInflate(ItemTemplateId);
     }
 
     /// <summary>A list or spinner whose rows come from its MvxAdapter.</summary>
@@ -308,7 +308,7 @@ namespace MvvmCross.Plugins.WebBrowser.Droid
     public class MvxWebBrowserTask : IMvxWebBrowserTask
     {
         public void ShowWebPage(string url) =>
-            Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity.StartActivity(new Intent(Intent.ActionView, url));
+            Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity.StartActivity(new Intent("android.intent.action.VIEW", url));
     }
 }
 

@@ -22,16 +22,13 @@ namespace Android.Views
     public enum ViewStates
     {
         Visible = 0,
-        Invisible = 4,
-        Gone = 8
+        Invisible = 4
     }
 
     [Flags]
     public enum GravityFlags
     {
-        Left = 3,
-        Right = 5,
-        Center = 17
+        Right = 5
     }
 
     [Flags]
@@ -49,17 +46,13 @@ namespace Android.Views
         public int Id { get; set; }
         public ViewStates Visibility { get; set; }
         public string ContentDescription { get; set; }
-        public ViewGroup.LayoutParams LayoutParameters { get; set; }
+        public ViewGroup.LayoutParams LayoutParameters { get; set; } = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
         public bool VerticalScrollBarEnabled { get; set; }
         public bool HorizontalScrollBarEnabled { get; set; }
 
         public event EventHandler Click;
 
-        public bool PerformClick()
-        {
-            Click?.Invoke(this, EventArgs.Empty);
-            return Click != null;
-        }
+        public void PerformClick() => Click?.Invoke(this, EventArgs.Empty);
 
         public void SetBackgroundColor(Color color)
         {
@@ -111,12 +104,7 @@ namespace Android.Views
         public int Height => Application.Context.Metrics.HeightPixels;
     }
 
-    public interface IWindowManager
-    {
-        Display DefaultDisplay { get; }
-    }
-
-    internal class WindowManager : IWindowManager
+    public class WindowManager
     {
         public Display DefaultDisplay { get; } = new Display();
     }
@@ -133,24 +121,19 @@ namespace Android.Views
     }
 
     /// <summary>
-    /// Builds views from a layout file: the tag names a widget class, android: attributes set id,
-    /// text, hint, visibility and size, and ViewCreated sees each view with its element.
+    /// Builds views from a layout file: the tag names a widget class, android: attributes set id
+    /// and text, and ViewCreated sees each view with its element.
     /// </summary>
     public class LayoutInflater
     {
-        private static readonly string[] Namespaces = { "Android.Widget.", "Android.Views.", "Android.Webkit." };
+        private static readonly string[] Namespaces = { "Android.Widget.", "Android.Webkit." };
         private readonly Context _context;
 
         public LayoutInflater(Context context) => _context = context;
 
         public Action<View, XElement> ViewCreated { get; set; }
 
-        public View Inflate(int resource, ViewGroup root)
-        {
-            var view = Create(XDocument.Load(_context.Resources.LayoutFile(resource)).Root);
-            root?.AddView(view);
-            return view;
-        }
+        public View Inflate(int resource, ViewGroup root) => Create(XDocument.Load(_context.Resources.LayoutFile(resource)).Root);
 
         private View Create(XElement element)
         {
@@ -164,12 +147,7 @@ namespace Android.Views
             if (id != null)
                 view.Id = _context.Resources.GetIdentifier(id[1], "id", id[0].StartsWith("@android:") ? "android" : null);
             if (view is TextView textView)
-            {
                 textView.Text = Text(Attribute("text"));
-                textView.Hint = Text(Attribute("hint"));
-            }
-            view.Visibility = Attribute("visibility") switch { "invisible" => ViewStates.Invisible, "gone" => ViewStates.Gone, _ => ViewStates.Visible };
-            view.LayoutParameters = new ViewGroup.LayoutParams(Size(Attribute("layout_width")), Size(Attribute("layout_height")));
             if (view is ViewGroup group)
                 foreach (var child in element.Elements())
                     group.AddView(Create(child));
@@ -178,13 +156,6 @@ namespace Android.Views
         }
 
         private string Text(string value) => value != null && value.StartsWith("@string/") ? _context.Resources.GetString(value.Substring(8)) : value;
-
-        private int Size(string value) => value switch
-        {
-            null or "wrap_content" => ViewGroup.LayoutParams.WrapContent,
-            "match_parent" or "fill_parent" => ViewGroup.LayoutParams.MatchParent,
-            _ => (int)Math.Round(float.Parse(value.Replace("dp", ""), System.Globalization.CultureInfo.InvariantCulture) * Application.Context.Metrics.Density)
-        };
     }
 }
 
@@ -457,9 +428,7 @@ namespace Android.Webkit
     {
         public enum ZoomDensity
         {
-            Far,
-            Medium,
-            Close
+            Far
         }
 
         public bool JavaScriptEnabled { get; set; }
@@ -541,11 +510,10 @@ namespace Android.Graphics
         internal float ScaleX = 1;
         internal float ScaleY = 1;
 
-        public bool PostScale(float sx, float sy)
+        public void PostScale(float sx, float sy)
         {
             ScaleX *= sx;
             ScaleY *= sy;
-            return true;
         }
     }
 
@@ -598,11 +566,9 @@ namespace Java.Lang
 
     public class String : Object
     {
-        private readonly string _value;
-
-        public String(string value) => _value = value;
-
-        public override string ToString() => _value;
+        public String(string value)
+        {
+        }
     }
 }
 

@@ -25,8 +25,6 @@ namespace AlmeRen.Device
 
         public override void OperationCompleted() => Interlocked.Decrement(ref _operations);
 
-        public override SynchronizationContext CreateCopy() => this;
-
         /// <summary>Runs the action on this thread as the main thread, then the loop until the app is idle.</summary>
         public void Run(Action action)
         {

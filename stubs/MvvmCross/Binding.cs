@@ -19,16 +19,13 @@ namespace MvvmCross.Binding
     /// Binds one source property to one target member: an event of that name runs the bound
     /// command; otherwise the property is set, and an After{Name}Changed event writes back.
     /// </summary>
-    public class MvxBinding : IDisposable
+    public class MvxBinding
     {
         private readonly object _source;
         private readonly PropertyInfo _sourceProperty;
         private readonly object _target;
         private readonly PropertyInfo _targetProperty;
         private readonly EventInfo _targetEvent;
-        private readonly EventInfo _changedEvent;
-        private readonly Delegate _eventHandler;
-        private readonly Delegate _changedHandler;
         private ICommand _command;
         private bool _updating;
 
@@ -36,14 +33,12 @@ namespace MvvmCross.Binding
         {
             _source = source;
             _target = target;
-            _sourceProperty = source?.GetType().GetProperties().FirstOrDefault(p => p.Name == sourcePath);
+            _sourceProperty = source.GetType().GetProperties().FirstOrDefault(p => p.Name == sourcePath);
             _targetProperty = target.GetType().GetProperties().FirstOrDefault(p => p.Name == targetName);
             _targetEvent = target.GetType().GetEvent(targetName);
-            _changedEvent = target.GetType().GetEvent("After" + targetName + "Changed");
-            if (_targetEvent != null)
-                _targetEvent.AddEventHandler(target, _eventHandler = Handler(_targetEvent, nameof(OnTargetEvent)));
-            if (_changedEvent != null)
-                _changedEvent.AddEventHandler(target, _changedHandler = Handler(_changedEvent, nameof(OnTargetChanged)));
+            var changedEvent = target.GetType().GetEvent("After" + targetName + "Changed");
+            _targetEvent?.AddEventHandler(target, Handler(_targetEvent, nameof(OnTargetEvent)));
+            changedEvent?.AddEventHandler(target, Handler(changedEvent, nameof(OnTargetChanged)));
             if (source is INotifyPropertyChanged notifying)
                 notifying.PropertyChanged += OnSourceChanged;
             UpdateTarget();
@@ -54,13 +49,13 @@ namespace MvvmCross.Binding
 
         private void OnSourceChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == _sourceProperty?.Name)
+            if (e.PropertyName == _sourceProperty.Name)
                 UpdateTarget();
         }
 
         private void UpdateTarget()
         {
-            if (_updating || _sourceProperty == null)
+            if (_updating)
                 return;
             _updating = true;
             try
@@ -69,7 +64,7 @@ namespace MvvmCross.Binding
                 if (_targetEvent != null)
                     _command = value as ICommand;
                 else
-                    _targetProperty.SetValue(_target, _targetProperty.PropertyType == typeof(string) ? value?.ToString() : value);
+                    _targetProperty.SetValue(_target, value);
             }
             catch (Exception exception)
             {
@@ -90,7 +85,7 @@ namespace MvvmCross.Binding
 
         private void OnTargetChanged(object sender, EventArgs e)
         {
-            if (_updating || _sourceProperty == null)
+            if (_updating)
                 return;
             _updating = true;
             try
@@ -101,14 +96,6 @@ namespace MvvmCross.Binding
             {
                 _updating = false;
             }
-        }
-
-        public void Dispose()
-        {
-            _targetEvent?.RemoveEventHandler(_target, _eventHandler);
-            _changedEvent?.RemoveEventHandler(_target, _changedHandler);
-            if (_source is INotifyPropertyChanged notifying)
-                notifying.PropertyChanged -= OnSourceChanged;
         }
     }
 }
@@ -141,7 +128,6 @@ namespace MvvmCross.Binding.BindingContext
     public interface IMvxBindingContext
     {
         object DataContext { get; set; }
-        void RegisterBinding(IDisposable binding);
     }
 
     public interface IMvxBindingContextOwner
@@ -151,16 +137,10 @@ namespace MvvmCross.Binding.BindingContext
 
     public class MvxTaskBasedBindingContext : IMvxBindingContext, IDisposable
     {
-        private readonly List<IDisposable> _bindings = new List<IDisposable>();
-
         public object DataContext { get; set; }
-
-        public void RegisterBinding(IDisposable binding) => _bindings.Add(binding);
 
         public void Dispose()
         {
-            _bindings.ForEach(binding => binding.Dispose());
-            _bindings.Clear();
         }
     }
 
@@ -181,7 +161,7 @@ namespace MvvmCross.Binding.BindingContext
         public void Apply()
         {
             foreach (var description in _descriptions)
-                _owner.BindingContext.RegisterBinding(description(_owner.BindingContext.DataContext));
+                description(_owner.BindingContext.DataContext);
         }
     }
 
@@ -208,10 +188,8 @@ namespace MvvmCross.Binding.BindingContext
         private static string MemberName(Expression body) =>
             ((MemberExpression)(body is UnaryExpression convert ? convert.Operand : body)).Member.Name;
 
-        /// <summary>Without For, a command binds to the target's Click and anything else to its Text.</summary>
-        internal MvxBinding CreateBinding(object source) =>
-            new MvxBinding(source, _sourcePath, _target, _targetName
-                ?? (typeof(ICommand).IsAssignableFrom(typeof(TSource).GetProperty(_sourcePath).PropertyType) ? "Click" : "Text"));
+        /// <summary>Without For, a command binds to the target's Click.</summary>
+        internal MvxBinding CreateBinding(object source) => new MvxBinding(source, _sourcePath, _target, _targetName ?? "Click");
     }
 
     public static class MvxBindingContextOwnerExtensions

@@ -158,7 +158,7 @@ namespace MvvmCross.Core
     /// </summary>
     public abstract class MvxSetup
     {
-        public virtual void Initialize()
+        public void Initialize()
         {
             MvxSimpleIoCContainer.Initialize();
             InitializeIoC();
@@ -166,11 +166,8 @@ namespace MvvmCross.Core
             Mvx.RegisterSingleton(trace);
             foreach (var type in GetType().Assembly.GetTypes().Where(t => typeof(IMvxBootstrapAction).IsAssignableFrom(t) && !t.IsAbstract))
                 ((IMvxBootstrapAction)Activator.CreateInstance(type)).Run();
-            var app = CreateApp();
-            Mvx.RegisterSingleton(app);
-            app.Initialize();
+            CreateApp().Initialize();
             InitializeLastChance();
-            trace.Trace(MvxTraceLevel.Diagnostic, "Setup", "Setup complete for " + app.GetType().FullName);
         }
 
         protected virtual void InitializeIoC() => Mvx.RegisterSingleton<IMvxViewModelLoader>(new MvxViewModelLoader());

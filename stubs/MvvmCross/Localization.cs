@@ -42,8 +42,6 @@ namespace MvvmCross.Plugins.JsonLocalization
 {
     public interface IMvxTextProviderBuilder
     {
-        IMvxTextProvider TextProvider { get; }
-        void LoadResources(string whichLocalization);
     }
 
     public abstract class MvxTextProviderBuilder : IMvxTextProviderBuilder
@@ -74,18 +72,16 @@ namespace MvvmCross.Plugins.JsonLocalization
             }
         }
 
-        /// <summary>An unknown key gives the key itself, as MvvmCross does with masked errors.</summary>
         private class DictionaryTextProvider : IMvxTextProvider
         {
             public readonly Dictionary<string, string> Entries = new Dictionary<string, string>();
 
             public string GetText(string namespaceKey, string typeKey, string name) =>
-                Entries.TryGetValue(namespaceKey + "|" + typeKey + "|" + name, out var text) ? text : name;
+                Entries[namespaceKey + "|" + typeKey + "|" + name];
         }
     }
 
     public class PluginLoader : MvxPluginLoader
     {
-        public static readonly PluginLoader Instance = new PluginLoader();
     }
 }

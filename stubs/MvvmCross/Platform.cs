@@ -13,8 +13,6 @@ namespace MvvmCross.Platform
     {
         public static T Resolve<T>() where T : class => (T)MvxSimpleIoCContainer.Instance.Resolve(typeof(T));
 
-        public static bool CanResolve<T>() where T : class => MvxSimpleIoCContainer.Instance.CanResolve(typeof(T));
-
         public static void RegisterSingleton<T>(T instance) where T : class =>
             MvxSimpleIoCContainer.Instance.Register(typeof(T), () => instance);
 
@@ -111,8 +109,6 @@ namespace MvvmCross.Platform.Platform
 {
     public enum MvxTraceLevel
     {
-        Diagnostic,
-        Warning,
         Error
     }
 
@@ -131,7 +127,7 @@ namespace MvvmCross.Platform.Core
 
         public void RequestMainThreadAction(Action action)
         {
-            if (_context == null || _context == SynchronizationContext.Current)
+            if (_context == SynchronizationContext.Current)
                 action();
             else
                 _context.Post(_ => action(), null);
@@ -166,6 +162,6 @@ namespace MvvmCross.Platform.Plugins
 
     public class MvxPluginBootstrapAction<TPluginLoader> : IMvxBootstrapAction where TPluginLoader : IMvxPluginLoader, new()
     {
-        public virtual void Run() => new TPluginLoader().EnsureLoaded();
+        public void Run() => new TPluginLoader().EnsureLoaded();
     }
 }

@@ -25,9 +25,9 @@ namespace MvvmCross.Plugins.Messenger
 {
     public abstract class MvxMessage
     {
-        protected MvxMessage(object sender) => Sender = sender;
-
-        public object Sender { get; }
+        protected MvxMessage(object sender)
+        {
+        }
     }
 
     public sealed class MvxSubscriptionToken
@@ -76,7 +76,6 @@ namespace MvvmCross.Plugins.WebBrowser
 
     public class PluginLoader : MvxPluginLoader
     {
-        public static readonly PluginLoader Instance = new PluginLoader();
     }
 }
 
@@ -89,7 +88,6 @@ namespace MvvmCross.Plugins.ResourceLoader
 
     public class PluginLoader : MvxPluginLoader
     {
-        public static readonly PluginLoader Instance = new PluginLoader();
     }
 }
 
@@ -97,7 +95,6 @@ namespace MvvmCross.Plugins.DownloadCache
 {
     public class PluginLoader : MvxPluginLoader
     {
-        public static readonly PluginLoader Instance = new PluginLoader();
     }
 }
 
@@ -105,7 +102,6 @@ namespace MvvmCross.Plugins.FieldBinding
 {
     public class PluginLoader : MvxPluginLoader
     {
-        public static readonly PluginLoader Instance = new PluginLoader();
     }
 }
 
@@ -113,7 +109,6 @@ namespace MvvmCross.Plugins.File
 {
     public class PluginLoader : MvxPluginLoader
     {
-        public static readonly PluginLoader Instance = new PluginLoader();
     }
 }
 
@@ -121,7 +116,6 @@ namespace MvvmCross.Plugins.Json
 {
     public class PluginLoader : MvxPluginLoader
     {
-        public static readonly PluginLoader Instance = new PluginLoader();
     }
 }
 
@@ -129,7 +123,6 @@ namespace MvvmCross.Plugins.MethodBinding
 {
     public class PluginLoader : MvxPluginLoader
     {
-        public static readonly PluginLoader Instance = new PluginLoader();
     }
 }
 
@@ -137,6 +130,5 @@ namespace MvvmCross.Plugins.ResxLocalization
 {
     public class PluginLoader : MvxPluginLoader
     {
-        public static readonly PluginLoader Instance = new PluginLoader();
     }
 }

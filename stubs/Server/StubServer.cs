@@ -13,8 +13,6 @@ namespace AlmeRen.Server
         private readonly int _port;
         private readonly string _dataFile;
         private HttpListener _listener;
-        private Thread _loop;
-        private volatile bool _running;
 
         private string _revisionBody;
         private string _mediaSearchBody;
@@ -29,34 +27,16 @@ namespace AlmeRen.Server
 
         public void Start()
         {
-            if (_running)
-                return;
-
             LoadData();
 
             _listener = new HttpListener();
             _listener.Prefixes.Add($"http://localhost:{_port}/");
-            _listener.Prefixes.Add($"http://127.0.0.1:{_port}/");
             _listener.Start();
-            _running = true;
 
-            _loop = new Thread(Loop) { IsBackground = true, Name = "StubServer" };
-            _loop.Start();
+            new Thread(Loop) { IsBackground = true, Name = "StubServer" }.Start();
         }
 
-        public void Dispose()
-        {
-            _running = false;
-            var listener = _listener;
-            _listener = null;
-            if (listener != null)
-            {
-                try { listener.Stop(); } catch { }
-                try { listener.Close(); } catch { }
-            }
-            _loop?.Join(2000);
-            _loop = null;
-        }
+        public void Dispose() => _listener?.Close();
 
         private void LoadData()
         {
@@ -67,69 +47,56 @@ namespace AlmeRen.Server
             var revision = DateTime.Parse((string)data["RevisionDate"], System.Globalization.CultureInfo.InvariantCulture);
             _revisionBody = JsonConvert.SerializeObject(revision);
 
-            var medias = (JArray)data["Medias"] ?? new JArray();
             _mediaSearchBody = new JObject(
                 new JProperty("Response", new JObject(
                     new JProperty("MediaSearch", new JObject(
-                        new JProperty("MediaList", medias)))))).ToString(Formatting.None);
+                        new JProperty("MediaList", data["Medias"])))))).ToString(Formatting.None);
 
-            var regions = (JArray)data["Regions"] ?? new JArray();
             _regionListBody = new JObject(
                 new JProperty("Response", new JObject(
-                    new JProperty("RegionList", regions)))).ToString(Formatting.None);
+                    new JProperty("RegionList", data["Regions"])))).ToString(Formatting.None);
 
-            _detailBodies = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-            if (data["Details"] is JObject details)
+            _detailBodies = new Dictionary<string, string>();
+            foreach (var entry in ((JObject)data["Details"]).Properties())
             {
-                foreach (var entry in details.Properties())
-                {
-                    var detail = (JObject)entry.Value;
-                    var mediaLight = new JObject(
-                        new JProperty("List", detail["List"] ?? new JArray()),
-                        new JProperty("TSInfo", detail["TSInfo"] ?? ""));
-                    _detailBodies[entry.Name] = new JObject(
-                        new JProperty("Response", new JObject(
-                            new JProperty("MediaLight", mediaLight)))).ToString(Formatting.None);
-                }
+                var detail = (JObject)entry.Value;
+                var mediaLight = new JObject(
+                    new JProperty("List", detail["List"]),
+                    new JProperty("TSInfo", detail["TSInfo"]));
+                _detailBodies[entry.Name] = new JObject(
+                    new JProperty("Response", new JObject(
+                        new JProperty("MediaLight", mediaLight)))).ToString(Formatting.None);
             }
         }
 
+        /// <summary>Answers each request on the thread pool until the listener is closed.</summary>
         private void Loop()
         {
-            while (_running)
+            try
             {
-                HttpListenerContext context;
-                try
+                while (true)
                 {
-                    var listener = _listener;
-                    if (listener == null)
-                        break;
-                    context = listener.GetContext();
+                    var context = _listener.GetContext();
+                    ThreadPool.QueueUserWorkItem(_ => Handle(context));
                 }
-                catch (Exception)
-                {
-                    if (!_running)
-                        break;
-                    continue;
-                }
-
-                ThreadPool.QueueUserWorkItem(_ => Handle(context));
+            }
+            catch (Exception)
+            {
             }
         }
 
         private void Handle(HttpListenerContext context)
         {
-            var path = context.Request.Url.AbsolutePath.TrimEnd('/');
+            var path = context.Request.Url.AbsolutePath;
             try
             {
-                if (path.Equals("/RevisionDate", StringComparison.OrdinalIgnoreCase))
+                if (path == "/RevisionDate")
                     SendJson(context, _revisionBody);
-                else if (path.Equals("/MediaSearch", StringComparison.OrdinalIgnoreCase))
+                else if (path == "/MediaSearch")
                     SendJson(context, _mediaSearchBody);
-                else if (path.Equals("/RegionList", StringComparison.OrdinalIgnoreCase))
+                else if (path == "/RegionList")
                     SendJson(context, _regionListBody);
-                else if (path.StartsWith("/MediaLight/", StringComparison.OrdinalIgnoreCase)
-                    && _detailBodies.TryGetValue(path.Substring("/MediaLight/".Length), out var body))
+                else if (path.StartsWith("/MediaLight/") && _detailBodies.TryGetValue(path.Substring("/MediaLight/".Length), out var body))
                     SendJson(context, body);
                 else
                     Send(context, 404, "text/plain; charset=utf-8", "Not found: " + path);
@@ -150,9 +117,7 @@ namespace AlmeRen.Server
             response.StatusCode = status;
             response.ContentType = contentType;
             response.ContentEncoding = Utf8;
-            response.ContentLength64 = bytes.Length;
             response.OutputStream.Write(bytes, 0, bytes.Length);
-            response.OutputStream.Close();
             response.Close();
         }
     }

@@ -6,7 +6,9 @@ using System.Threading.Tasks;
 using AlmeRen.Core;
 using AlmeRen.Core.Services;
 using AlmeRen.Core.Services.SQLServices;
+using AlmeRen.Core.ViewModels;
 using AlmeRen.Core.XmlObjects;
+using AlmeRen.Device;
 using AlmeRen.Droid;
 using AlmeRen.Server;
 using MvvmCross.Localization;
@@ -21,7 +23,11 @@ namespace AlmeRen.Tests
     {
         private readonly SQLiteConnection _connection = new SQLiteConnection(":memory:");
         private readonly List<string> _popups = new List<string>();
-        private Func<DateTime> _serverDate;
+        private Func<object> _serverAnswer;
+
+        /// <summary>An outlet in two categories, in a region whose code holds region 4's code.</summary>
+        private static readonly Media Aargauer = new Media { MediaCode = "1009", MediaName = "Aargauer Bote", City = "Aarau", PublishingRegion = "Jura",
+            CategoryList = new List<string> { "1311", "2121" }, MediaRegionList = new List<MediaRegion> { new MediaRegion { RegionCode = "14", ReachPct = "7,5" } } };
 
         private SQLDataService Store(int medias = 8, int regions = 5)
         {
@@ -35,15 +41,15 @@ namespace AlmeRen.Tests
         private static string Names(List<Media> medias) => string.Join(", ", medias.Select(m => m.MediaName + (m.RegionReachProcent == null ? "" : " " + m.RegionReachProcent)));
 
         [Fact]
-        public void DataCountsAsSavedOnlyWithMoreThanOneOutletAndMoreThanOneRegionRow()
+        public void DataCountsAsSavedWithAnOutletAndARegionRow()
         {
-            var service = new MediaService(this, this, this, Store(1, 5));
+            var service = new MediaService(this, this, this, Store(0, 5));
             Assert.False(service.IsDataSaved());
             _connection.Execute("DELETE FROM RegionSQL WHERE Id > 1");
-            Store(8, 0);
-            Assert.False(service.IsDataSaved());
-            Store(0, 1);
+            Store(1, 0);
             Assert.True(service.IsDataSaved());
+            _connection.Execute("DELETE FROM RegionSQL");
+            Assert.False(service.IsDataSaved());
         }
 
         [Fact]
@@ -52,11 +58,11 @@ namespace AlmeRen.Tests
             var service = new MediaService(this, this, this, Store());
             var saved = new DateTime(2026, 3, 1, 12, 0, 0);
 
-            _serverDate = () => saved.AddSeconds(1);
+            _serverAnswer = () => saved.AddSeconds(1);
             Assert.True(await service.GetRevisonDateNeedsUpdate(saved));
-            _serverDate = () => saved;
+            _serverAnswer = () => saved;
             Assert.False(await service.GetRevisonDateNeedsUpdate(saved));
-            _serverDate = () => throw new ArgumentNullException();
+            _serverAnswer = () => throw new ArgumentNullException();
             Assert.True(await service.GetRevisonDateNeedsUpdate(saved));
         }
 
@@ -76,9 +82,23 @@ namespace AlmeRen.Tests
         }
 
         [Fact]
+        public void DetailsWithoutTheirSectionStillShowTheThumbnail()
+        {
+            _serverAnswer = () => new TSXML { Response = new Response() };
+            var looper = new Looper();
+            DetailViewModel detail = null;
+
+            looper.Run(() => detail = new DetailViewModel(new MediaService(this, this, this, Store()), "1001", this, this));
+
+            Assert.Empty(looper.Crashes);
+            Assert.Equal("ThumbnailRequestURL1001ThumbnailRequestURLAddon", detail.ImageSource);
+        }
+
+        [Fact]
         public void NameSearchIgnoresCaseAndAccentsAndACategoryMatchesItsPattern()
         {
             var store = Store();
+            store.InsertaAll(new List<Media> { Aargauer });
 
             Assert.Equal("L'Écho de Neuchâtel", Names(store.GetAllFromSearchStringWithCategory("ECHO DE NEUCH", "")));
             Assert.Equal("Radio Zürichsee, Zürcher Abendblatt", Names(store.GetAllFromSearchStringWithCategory("zur", "")));
@@ -86,12 +106,14 @@ namespace AlmeRen.Tests
             Assert.Equal("Zürcher Abendblatt", Names(store.GetAllFromSearchStringWithCategory("ZÜR", "121_")));
             Assert.Equal("Télé Lausanne Léman", Names(store.GetAllFromSearchStringWithCategory("", "3___")));
             Assert.Empty(store.GetAllFromSearchStringWithCategory("", "2131"));
+            Assert.Equal("Aargauer Bote, Radio Zürichsee", Names(store.GetAllFromSearchStringWithCategory("", "2121")));
         }
 
         [Fact]
         public void CityAndRegionSearchesFindTheirOutletsWithTheRegionsReach()
         {
             var store = Store();
+            store.InsertaAll(new List<Media> { Aargauer });
 
             Assert.Equal("Tribune de Genève", Names(store.GetAllMediaFromCity("GENEVE")));
             Assert.Equal("Radio Zürichsee, Zürcher Abendblatt", Names(store.GetAllMediaFromCity("zürich")));
@@ -107,6 +129,6 @@ namespace AlmeRen.Tests
         void IPlatformHelper.SaveUpdateDate(DateTime date) { }
         void IErrorHandler.ShowPopUpViewWithMessageAndTitle(string title, string message, string button) => _popups.Add(title + "|" + message + "|" + button);
         SQLiteConnection ISqliteConnectionService.GetAsyncConnection() => _connection;
-        Task<T> IRestClientService.GetAsync<T>(IDictionary<string, object> parameters, string baseUrl, string urlAddon) => Task.FromResult((T)(object)_serverDate());
+        Task<T> IRestClientService.GetAsync<T>(IDictionary<string, object> parameters, string baseUrl, string urlAddon) => Task.FromResult((T)_serverAnswer());
     }
 }

@@ -182,9 +182,8 @@ namespace AlmeRen.Core.Services
 
         public bool IsDataSaved()
         {
-            // Requires more than one row in each table, so a cache holding a single media or
-            // region counts as not saved.
-            if (_sqlDataService.CountMedia > 1 && _sqlDataService.CountRegion > 1)
+            // Requires at least one row in each table.
+            if (_sqlDataService.CountMedia > 0 && _sqlDataService.CountRegion > 0)
             {
                 MCLog.LOG("Data is saved!");
                 return true;

@@ -49,8 +49,9 @@ namespace AlmeRen.Core.ViewModels
       {
 
             _mediaOneCode = mediaOneCode;
+            if (mediaOneCode != null) _mediaCodeOne = mediaOneCode;
             _mediaTwoCode = mediaTwoCode;
-            // Builds the URLs again, now with both codes, replacing those the constructor built.
+            // Builds the URLs again with the codes given here, replacing those the constructor built.
             DownloadImageSource();
 
       }

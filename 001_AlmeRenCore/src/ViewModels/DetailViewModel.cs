@@ -56,10 +56,9 @@ namespace AlmeRen.Core.ViewModels
     public async void StartDownloadMedia()
     {
       var tsbg = await _mediaRestService.DownloadMediaWithId(_mediaCode);
-      if (tsbg != null)
+      // MediaLight is null when the response holds another section; that counts as no success.
+      if (tsbg?.Response?.MediaLight != null)
       {
-        // MediaLight can be null when the response holds another section, and this would throw
-        // inside async void.
         MediaList = tsbg.Response.MediaLight.List;
         MCLog.LOG("tT : " + tsbg.Response.MediaLight.TSInfo);
 

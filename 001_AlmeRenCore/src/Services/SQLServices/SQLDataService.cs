@@ -105,18 +105,18 @@ namespace AlmeRen.Core.Services.SQLServices
 
         public List<Media> GetAllMediaFromRegionId(string regionId)
         {
-            // The LIKE pattern matches anywhere in the joined codes, so "1" also matches a row
-            // with "12:34".
-            regionId = "%" + regionId.ToLower() + "%";
+            // The joined codes are wrapped in ":" so the pattern matches one whole code, and "1"
+            // does not match a row with "12:34".
+            regionId = "%:" + regionId.ToLower() + ":%";
             var list = new List<Media>();
-            foreach (var item in _connection.Query<MediaSQL>("SELECT * FROM MediaSQL WHERE RegionCodes like ? ORDER BY name COLLATE NOCASE", regionId))
+            foreach (var item in _connection.Query<MediaSQL>("SELECT * FROM MediaSQL WHERE ':' || RegionCodes || ':' like ? ORDER BY name COLLATE NOCASE", regionId))
             {
                 var tempMedia = new Media();
                 tempMedia.MediaName = item.Name;
                 tempMedia.MediaCode = item.Identifer;
                 tempMedia.PublishingRegion = item.PublishingRegion;
-                // Stripping the "%" gives back the lowercased region code that was asked for.
-                tempMedia.RegionCodeClicked = regionId.Replace("%", "");
+                // Stripping the "%" and ":" gives back the lowercased region code that was asked for.
+                tempMedia.RegionCodeClicked = regionId.Trim('%', ':');
                 // Runs one extra query per media row to find its reach for the clicked region.
                 foreach (var reg in GetMediaRegionListWithIdentifer(item.Identifer))
                 {
@@ -146,13 +146,17 @@ namespace AlmeRen.Core.Services.SQLServices
         {
             search = "%" + _talvitiaHelper.NormilizeString(search.ToLower()) + "%";
             category = category.ToLower();
-            // The wildcards are added only when the category is empty, so an empty category
-            // matches every row and any other value must equal the whole Categories string.
+            // An empty category matches every row; any other value must match one whole code of
+            // the joined Categories, wrapped in ":".
             if (category == "")
             {
                 category = "%" + category.ToLower() + "%";
             }
-            return _connection.Query<MediaSQL>("SELECT Identifer, Name FROM MediaSQL WHERE NameSearch like ? and Categories like ? ORDER BY name COLLATE NOCASE", search, category).Select(item => new Media() { MediaName = item.Name, MediaCode = item.Identifer }).ToList();
+            else
+            {
+                category = "%:" + category + ":%";
+            }
+            return _connection.Query<MediaSQL>("SELECT Identifer, Name FROM MediaSQL WHERE NameSearch like ? and ':' || Categories || ':' like ? ORDER BY name COLLATE NOCASE", search, category).Select(item => new Media() { MediaName = item.Name, MediaCode = item.Identifer }).ToList();
 
         }
 

@@ -8,6 +8,7 @@ using Android.OS;
 using MvvmCross.Platform;
 using MvvmCross.Platform.Droid.Platform;
 using Android.Preferences;
+using System.Globalization;
 
 namespace AlmeRen.Droid
 {
@@ -43,7 +44,7 @@ namespace AlmeRen.Droid
 			// the current time as the update date.
 			string date = prefs.GetString ("updatedate", "fail");
 			if (!date.Contains ("fail"))
-				return DateTime.Parse (date);
+				return DateTime.Parse (date, CultureInfo.InvariantCulture);
 			else
 				return DateTime.Now;
 		}
@@ -52,7 +53,7 @@ namespace AlmeRen.Droid
 			Activity activity = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
 			ISharedPreferences prefs = PreferenceManager.GetDefaultSharedPreferences (activity);
 			ISharedPreferencesEditor editor = prefs.Edit ();
-			editor.PutString ("updatedate", date.ToString ());
+			editor.PutString ("updatedate", date.ToString (CultureInfo.InvariantCulture));
 			// Apply writes asynchronously; a read right after this still sees the new value in
 			// memory.
 			editor.Apply ();

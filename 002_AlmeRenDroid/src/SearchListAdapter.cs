@@ -43,6 +43,8 @@ namespace AlmeRen.Droid
 			set
 			{
 				base.ItemsSource = value;
+				if (value != null)
+					MakeIndexItems(value);
 			}
 		}
 
@@ -82,19 +84,18 @@ namespace AlmeRen.Droid
 			int prevSection = 0;
 			for (int i = 0; i < sections.Length; i++)
 			{
-				if (GetPositionForSection(i) > position && prevSection <= position)
+				if (GetPositionForSection(i) > position)
 				{
-					prevSection = i;
 					break;
 				}
-
+				prevSection = i;
 			}
-			return 1;
+			return prevSection;
 		}
 
 		public int GetPositionForSection(int section)
 		{
-			return 1;
+			return alphaIndex[sections[section]];
 		}
 
 		public Java.Lang.Object[] GetSections()

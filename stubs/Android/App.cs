@@ -99,7 +99,7 @@ namespace Android.App
         {
         }
 
-        public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
+        public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
 
         public virtual void SetContentView(int layoutResID) => SetContentView(new LayoutInflater(this).Inflate(layoutResID, null));
 

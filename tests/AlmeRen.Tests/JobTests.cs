@@ -55,6 +55,13 @@ namespace AlmeRen.Tests
             StartServer("2099-01-01T00:00:00");
             Assert.StartsWith("== MainView", Launch());
             Assert.Equal(8, Count("MediaSQL"));
+
+            // A date saved under another calendar is still read as the same date.
+            Launch("th-TH");
+            using (var database = Database())
+                database.Execute("DELETE FROM MediaSQL WHERE Identifer = '1001'");
+            Assert.StartsWith("== MainView", Launch());
+            Assert.Equal(8, Count("MediaSQL"));
         }
 
         [Fact]

@@ -18,11 +18,11 @@ namespace AlmeRen.Droid.Views
 	{
 		public SearchMediaViewModel ViewModel { get { return base.ViewModel as SearchMediaViewModel; } }
 
-		public override bool OnPrepareOptionsMenu(Android.Views.IMenu menu)
+		public override bool OnCreateOptionsMenu(Android.Views.IMenu menu)
 		{
 			MenuInflater.Inflate(Resource.Menu.SearchMenuView, menu);
 
-			return base.OnPrepareOptionsMenu(menu);
+			return base.OnCreateOptionsMenu(menu);
 		}
 		protected override void OnCreate(Bundle bundle)
 		{

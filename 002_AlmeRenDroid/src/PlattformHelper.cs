@@ -43,8 +43,10 @@ namespace AlmeRen.Droid
 			// "fail" is the default when the key has never been saved, so the first run reports
 			// the current time as the update date.
 			string date = prefs.GetString ("updatedate", "fail");
+			// The date is saved in the invariant round-trip format; one saved earlier in the
+			// phone's culture is still read in that culture.
 			if (!date.Contains ("fail"))
-				return DateTime.Parse (date, CultureInfo.InvariantCulture);
+				return DateTime.TryParseExact (date, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out DateTime saved) ? saved : DateTime.Parse (date);
 			else
 				return DateTime.Now;
 		}
@@ -53,7 +55,7 @@ namespace AlmeRen.Droid
 			Activity activity = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
 			ISharedPreferences prefs = PreferenceManager.GetDefaultSharedPreferences (activity);
 			ISharedPreferencesEditor editor = prefs.Edit ();
-			editor.PutString ("updatedate", date.ToString (CultureInfo.InvariantCulture));
+			editor.PutString ("updatedate", date.ToString ("o", CultureInfo.InvariantCulture));
 			// Apply writes asynchronously; a read right after this still sees the new value in
 			// memory.
 			editor.Apply ();

@@ -88,38 +88,37 @@ namespace AlmeRen.Droid.Views
 			keyLinear.RemoveAllViews();
 			valueLinear.RemoveAllViews();
 
-			var Key = new TextView(this);
-			Key.Text = Core.Utils.GetLocelizedString("TalvitiaRegion") + " " + region.RegionCode.ToString(); ;
-			Key.SetTextColor(Color.Black);
-			Key.SetTextSize(Android.Util.ComplexUnitType.Sp, 14);
+			var regionTitle = new TextView(this);
+			regionTitle.Text = Core.Utils.GetLocelizedString("TalvitiaRegion") + " " + region.RegionCode.ToString();
+			regionTitle.SetTextColor(Color.Black);
+			regionTitle.SetTextSize(Android.Util.ComplexUnitType.Sp, 14);
 
-			keyLinear.AddView(Key, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent));
+			keyLinear.AddView(regionTitle, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent));
 
-			// Each item adds a label to keyLinear and its value to valueLinear. Here Value holds
-			// the item's key and Key1 holds its value.
+			// Each item adds a label to keyLinear and its value to valueLinear.
 			foreach (Item item in region.List)
 			{
-				TextView Value = new TextView(this);
-				Value.Text = item.Key+" :  ";
-				Value.SetTextColor(Color.Black);
-				Value.SetTextSize(Android.Util.ComplexUnitType.Sp, 14);
+				TextView keyText = new TextView(this);
+				keyText.Text = item.Key+" :  ";
+				keyText.SetTextColor(Color.Black);
+				keyText.SetTextSize(Android.Util.ComplexUnitType.Sp, 14);
 
-				TextView Key1 = new TextView(this);
-				Key1.Text = item.Value;
-				Key1.SetTextColor(Color.Black);
-				Key1.SetTextSize(Android.Util.ComplexUnitType.Sp, 14);
+				TextView valueText = new TextView(this);
+				valueText.Text = item.Value;
+				valueText.SetTextColor(Color.Black);
+				valueText.SetTextSize(Android.Util.ComplexUnitType.Sp, 14);
 
-				keyLinear.AddView(Value, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent));
-				valueLinear.AddView(Key1, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.MatchParent));
+				keyLinear.AddView(keyText, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent));
+				valueLinear.AddView(valueText, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.MatchParent));
 			}
 
-			var crossOnes = new TextView(this);
-			crossOnes.Text = Core.Utils.GetLocelizedString("Reach") + "       ";
-			crossOnes.SetTextColor(Color.Black);
-			crossOnes.SetTextSize(Android.Util.ComplexUnitType.Sp, 14);
-			crossOnes.Gravity = GravityFlags.Right;
+			var reachText = new TextView(this);
+			reachText.Text = Core.Utils.GetLocelizedString("Reach") + "       ";
+			reachText.SetTextColor(Color.Black);
+			reachText.SetTextSize(Android.Util.ComplexUnitType.Sp, 14);
+			reachText.Gravity = GravityFlags.Right;
 			// The Reach label is added last, so it sits below the values.
-			valueLinear.AddView(crossOnes, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+			valueLinear.AddView(reachText, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
 		}
 
 		public void RegionCodeClicked(string id)

@@ -26,10 +26,9 @@ namespace AlmeRen.Core.Services
             _builder = builder;
         }
 
-        public string GetLocelizedString(string key, string value)
+        public string GetLocelizedString(string key, string typeKey)
         {
-            string text = _builder.GetText("AlmeRen", value, key).ToString();
-            return text;
+            return _builder.GetText("AlmeRen", typeKey, key).ToString();
         }
 
         /**

@@ -21,10 +21,9 @@ namespace AlmeRen.Core.Services
             _errorHandler = errorhandler;
         }
 
-        public string GetLocelizedString(string key, string value)
+        public string GetLocelizedString(string key, string typeKey)
         {
-            string text = _builder.GetText("AlmeRen", value, key).ToString();
-            return text;
+            return _builder.GetText("AlmeRen", typeKey, key).ToString();
         }
 
         public async Task<T> GetAsync<T>(IDictionary<string, object> parameters, string baseUrl, string urlAddon) where T : new()

@@ -173,11 +173,11 @@ namespace AlmeRen.Core.ViewModels
         #endregion
         #region GetLocelisedString
 
-        public string GetLocelizedString(string key ,string value)
+        public string GetLocelizedString(string key ,string typeKey)
         {
-            // The arguments are in (key, namespace) order, the reverse of GetText's own
+            // The arguments are in (key, type) order, the reverse of GetText's own
             // (namespace, type, key).
-            return _builder.GetText("AlmeRen", value, key).ToString();
+            return _builder.GetText("AlmeRen", typeKey, key).ToString();
 
         }
 

@@ -55,9 +55,9 @@ namespace AlmeRen.Core.ViewModels
 
     #region GetLocelisedString
 
-    public string GetLocelizedString(string key, string value)
+    public string GetLocelizedString(string key, string typeKey)
     {
-      return _builder.GetText("AlmeRen", value, key).ToString();
+      return _builder.GetText("AlmeRen", typeKey, key).ToString();
 
     }
 

@@ -82,12 +82,11 @@ namespace AlmeRen.Core.ViewModels
             SearchItems = _sqlDataService.GetAllMediaFromRegionId(_regionId);
         }
 
-        public string GetLocelizedString(string key, string value)
+        public string GetLocelizedString(string key, string typeKey)
         {
             // The second argument picks the resource file (namespace "AlmeRen", type name) and the
-            // first the key inside it; the parameter names are swapped relative to that meaning.
-            string text = _builder.GetText("AlmeRen", value, key).ToString();
-            return text;
+            // first the key inside it.
+            return _builder.GetText("AlmeRen", typeKey, key).ToString();
         }
 
         private void LocalizeViewModel()

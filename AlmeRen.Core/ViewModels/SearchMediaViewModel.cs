@@ -150,10 +150,9 @@ namespace AlmeRen.Core.ViewModels
             _isFirstMedia = isFirstMedia;
         }
 
-        public string GetLocelizedString(string key, string value)
+        public string GetLocelizedString(string key, string typeKey)
         {
-            string text = _builder.GetText("AlmeRen", value, key).ToString();
-            return text;
+            return _builder.GetText("AlmeRen", typeKey, key).ToString();
         }
 
         private void LocalizeViewModel()

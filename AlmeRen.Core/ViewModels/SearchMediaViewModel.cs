@@ -240,8 +240,7 @@ namespace AlmeRen.Core.ViewModels
             // The receiver uses _isFirstMedia to decide which of the two compare slots gets this
             // title; the message is published before Close so the subscriber gets it while this
             // view model still exists.
-            var _mesg = new MediaPickerMessanger(this, media, _isFirstMedia);
-            _messanger.Publish(_mesg);
+            _messanger.Publish(new MediaPickerMessanger(this, media, _isFirstMedia));
             Close(this);
         }
 
@@ -292,8 +291,7 @@ namespace AlmeRen.Core.ViewModels
         public void SearchTermChanged()
         {
             // Notifies listeners that the search input changed before the list is replaced.
-            var ikon = new SearchViewNeedInput(this);
-            _messanger.Publish(ikon);
+            _messanger.Publish(new SearchViewNeedInput(this));
             MCLog.LOG("TEST :" + CategoryID);
             // An empty CategoryID is passed through as no category filter, matching the "ALL"
             // entry.

@@ -55,14 +55,14 @@ namespace AlmeRen.Core.ViewModels
     #endregion
     public async void StartDownloadMedia()
     {
-      var tsbg = await _mediaRestService.DownloadMediaWithId(_mediaCode);
+      var result = await _mediaRestService.DownloadMediaWithId(_mediaCode);
       // MediaLight is null when the response holds another section; that counts as no success.
-      if (tsbg?.Response?.MediaLight != null)
+      if (result?.Response?.MediaLight != null)
       {
-        MediaList = tsbg.Response.MediaLight.List;
-        MCLog.LOG("tT : " + tsbg.Response.MediaLight.TSInfo);
+        MediaList = result.Response.MediaLight.List;
+        MCLog.LOG("tT : " + result.Response.MediaLight.TSInfo);
 
-        TsInfo = tsbg.Response.MediaLight.TSInfo;
+        TsInfo = result.Response.MediaLight.TSInfo;
       }
       else
       {

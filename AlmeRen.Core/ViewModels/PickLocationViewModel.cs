@@ -126,9 +126,9 @@ namespace AlmeRen.Core.ViewModels
         /// the command that will be wiev item click
         /// </summary>
         public ICommand DetailCommand =>
-            new MvxCommand<Media>(media => DoDetailComapre(media));
+            new MvxCommand<Media>(media => DoDetailCommand(media));
 
-        private void DoDetailComapre(Media media)
+        private void DoDetailCommand(Media media)
         {
             // The media code travels as a string because navigation parameters are serialized;
             // TabbMainViewModel.Init receives it by the name mediaCode, so the property name must

@@ -26,7 +26,7 @@ namespace AlmeRen.Droid
 		public void ShowProgressView(string text){
 			Activity activity = Mvx.Resolve<IMvxAndroidCurrentTopActivity>().Activity;
 			dialog = null;
-			dialog = new ProgressDialog (activity, 3);
+			dialog = new ProgressDialog (activity, AlertDialog.ThemeHoloLight);
 			dialog.SetCancelable (false); // we can Hide it ourselfs on a certain moment
 			dialog.SetProgressStyle (ProgressDialogStyle.Spinner);
 			dialog.SetMessage (text);

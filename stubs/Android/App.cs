@@ -133,6 +133,8 @@ namespace Android.App
 
     public class AlertDialog : Dialog
     {
+        public const int ThemeHoloLight = 3;
+
         private AlertDialog(Context context) : base(context)
         {
         }

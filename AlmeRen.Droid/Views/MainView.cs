@@ -65,8 +65,7 @@ namespace AlmeRen.Droid.Views
 		{
 			var convDpUnit = ApplicationContext.Resources.DisplayMetrics.Density;
 			// Math.Round rounds halves to even, so 75 dp at density 1.5 (112.5) gives 112 px.
-			var returnValue = Math.Round(dp * convDpUnit);
-			return (int)returnValue;
+			return (int)Math.Round(dp * convDpUnit);
 		}
 
 		private void ScaleImage(Drawable drawing, ImageView imagview, int maxWidht, int maxHeight)
@@ -86,8 +85,8 @@ namespace AlmeRen.Droid.Views
 			int maxWidhtPx = DpToPx(maxWidht);
 			int maxHeightPx = DpToPx(maxHeight);
 
-			float resizeWidth = (float)maxWidhtPx / (float)originWidth;
-			float resizeHeigth = (float)maxHeightPx / (float)originHeight;
+			float resizeWidth = (float)maxWidhtPx / originWidth;
+			float resizeHeigth = (float)maxHeightPx / originHeight;
 
 			// The smaller ratio wins, so both sides fit. A 1000x200 px image in a 400x160 box
 			// gives ratios 0.4 and 0.8, so it becomes 400x80. A ratio above 1 enlarges the image.
